@@ -17,16 +17,20 @@ public static class Scene {
 	}
 
 	/// <summary>
-	/// Fills each unset GameObject field of the component with a blank sprite, text and collider of
-	/// the field's name.
+	/// Fills each unset GameObject field of the component with a blank sprite, text, button and
+	/// collider of the field's name.
 	/// </summary>
 	public static T Wire<T> (T component) where T : Component {
 		foreach (FieldInfo field in typeof(T).GetFields()) {
 			if (field.FieldType == typeof(GameObject) && field.GetValue(component) == null) {
-				field.SetValue(component, Part(field.Name, typeof(tk2dSprite), typeof(tk2dTextMesh), typeof(BoxCollider)));
+				field.SetValue(component, Part(field.Name, typeof(tk2dSprite), typeof(tk2dTextMesh), typeof(tk2dButton), typeof(BoxCollider)));
 			}
 		}
 		return component;
+	}
+
+	public static void MainCamera () {
+		Part("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}
 
 	/// <summary>
@@ -36,7 +40,7 @@ public static class Scene {
 	public static MainMenuController MainMenu () {
 		Application.LoadLevel("RCMainMenu");
 		PlayerLoop.Step();
-		Part("Main Camera", typeof(Camera)).tag = "MainCamera";
+		MainCamera();
 		if (!UnityEngine.Object.FindObjectOfType<MusicController>()) {
 			UnityEngine.Object.DontDestroyOnLoad(Part("Music", typeof(MusicController)));
 		}
