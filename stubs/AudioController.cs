@@ -1,5 +1,5 @@
 // Stand-in for Audio Toolkit's AudioController. A device: nothing sounds; it keeps the state (the
-// music playing, the category volumes, the sounds played).
+// music playing, the category volumes, the sounds and tracks played).
 using System.Collections.Generic;
 
 public static class AudioController {
@@ -8,7 +8,10 @@ public static class AudioController {
 	public static List<string> playedSounds = new List<string>();
 
 	public static void Play (string name) { playedSounds.Add(name); }
-	public static void PlayMusic (string name) { music = name; }
+	public static void PlayMusic (string name) {
+		music = name;
+		playedSounds.Add(name);
+	}
 	public static void StopMusic () { music = null; }
 	public static bool IsPlaying (string name) { return music == name; }
 	public static float GetCategoryVolume (string category) { return volumes.ContainsKey(category) ? volumes[category] : 1f; }

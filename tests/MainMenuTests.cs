@@ -35,7 +35,7 @@ public class MainMenuTests : EngineTest {
 		Assert.Equal(280f, menu.charImage.transform.position.x);
 
 		menu.gameObject.SendMessage("OnSelectGirl");
-		Assert.Equal(new[] { "button_select" }, AudioController.playedSounds.ToArray());
+		Assert.Single(AudioController.playedSounds, "button_select");
 		menu.gameObject.SendMessage("OnSelectBoy");
 		PlayerLoop.Run(1f);
 		Assert.True(Shows(menu.charImage, "chara-boy"));
