@@ -183,3 +183,193 @@ public class ShiftTests : GameTest {
 		Assert.True(level.gameTimeInSecond < left);
 	}
 }
+
+public class StationTests : GameTest {
+	DrinkSlots Slot (int slotNumber, float x) {
+		DrinkSlots slot = Scene.Wire(Scene.Part("DrinkSlot" + slotNumber, typeof(BoxCollider)).AddComponent<DrinkSlots>());
+		slot.slotNumber = slotNumber;
+		slot.transform.position = new Vector3(x, -200f, 0f);
+		slot.GetComponent<BoxCollider>().size = new Vector3(50f, 50f, 1f);
+		return slot;
+	}
+
+	[Fact]
+	public void J15_ATapBrewsADrinkInOneSecondThatServesTheCustomerWhoOrderedIt () {
+		BeginShift(0);
+		DrinkSlots cola = Slot(1, 100f);
+		DrinkSlots locked = Slot(4, 200f);
+		GameObject customer = Customer(300f, "Cola", 1);
+		PlayerLoop.Step();
+		Assert.True(locked.Lid.activeSelf);
+		Assert.False(locked.collider.enabled);
+		Assert.True(Shows(cola.productImage, "drink_cola"));
+
+		Tap(cola.transform.position);
+		PlayerLoop.Run(0.2f);
+		Assert.True(cola.Lid.activeSelf);
+		Assert.InRange(GameObject.Find("LoadingBar(Clone)").transform.localScale.x, 0f, 0.5f);
+		PlayerLoop.Run(1f);
+		Assert.Equal(1, cola.ingredientQuantity);
+		Assert.Null(GameObject.Find("LoadingBar(Clone)"));
+		Assert.False(TutorialController.Instance.drinkHasCreated);
+
+		Gesture.DraggingStart(new DragInfo(cola.transform.position, 0));
+		Gesture.Dragging(new DragInfo(new Vector2(280f, 100f), 0));
+		PlayerLoop.Run(0.1f);
+		Assert.Equal(Color.yellow, customer.GetComponent<tk2dSprite>().color);
+		Assert.Equal("Cola", customer.GetComponent<CustomerController>().drinkReceivedName);
+		Gesture.DraggingEnd(new DragInfo(new Vector2(280f, 100f), 0));
+		PlayerLoop.Run(0.2f);
+		Assert.Equal(0, cola.ingredientQuantity);
+		Assert.Null(GameObject.Find("Drinks(Clone)"));
+	}
+
+	[Fact]
+	public void J15_TheQueueIsCapped_AWrongOrderOrNobodyKeepsTheDrink_TheNearerCustomerIsChosen () {
+		BeginShift(1);
+		DrinkSlots beer = Slot(3, 100f);
+		GameObject far = Customer(360f, "Beer", 1);
+		GameObject near = Customer(300f, "Cola", 2);
+		PlayerLoop.Step();
+		for (int i = 0; i < 5; i++) Tap(beer.transform.position);
+		PlayerLoop.Run(4f);
+		Assert.Equal(3, beer.ingredientQuantity);
+		Tap(beer.transform.position);
+		PlayerLoop.Run(1.5f);
+		Assert.Equal(3, beer.ingredientQuantity);
+
+		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		PlayerLoop.Step();
+		Gesture.DraggingEnd(new DragInfo(beer.transform.position, 0));
+		PlayerLoop.Run(0.2f);
+		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		Gesture.Dragging(new DragInfo(new Vector2(320f, 100f), 0));
+		PlayerLoop.Run(0.1f);
+		Assert.Equal(Color.yellow, near.GetComponent<tk2dSprite>().color);
+		Assert.Equal(Color.white, far.GetComponent<tk2dSprite>().color);
+		Gesture.DraggingEnd(new DragInfo(new Vector2(320f, 100f), 0));
+		PlayerLoop.Run(0.2f);
+		Assert.Equal(3, beer.ingredientQuantity);
+
+		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		Gesture.Dragging(new DragInfo(new Vector2(320f, 100f), 0));
+		PlayerLoop.Step();
+		EventsManager.OnRemoveCustomer(2);
+		PlayerLoop.Step();
+		Assert.Equal(Color.yellow, far.GetComponent<tk2dSprite>().color);
+		Gesture.DraggingEnd(new DragInfo(new Vector2(320f, 100f), 0));
+		PlayerLoop.Run(0.2f);
+		Assert.Equal(2, beer.ingredientQuantity);
+	}
+
+	[Fact]
+	public void J15_InTheTutorialABrewEndsTheTutorial () {
+		BuildLevel(0, 0);
+		level.gameIsPaused = false;
+		DrinkSlots ocha = Slot(0, 100f);
+		PlayerLoop.Step();
+		Tap(ocha.transform.position);
+		PlayerLoop.Run(1.5f);
+		Assert.True(TutorialController.Instance.drinkHasCreated);
+		Assert.NotNull(level.CurrentState);
+	}
+
+	IngredientSlots Rack (int slotNumber, float x) {
+		IngredientSlots rack = Scene.Wire(Scene.Part("Rack" + slotNumber, typeof(tk2dSprite), typeof(BoxCollider)).AddComponent<IngredientSlots>());
+		rack.slotNumber = slotNumber;
+		rack.transform.position = new Vector3(x, -300f, 0f);
+		rack.GetComponent<BoxCollider>().size = new Vector3(50f, 50f, 1f);
+		return rack;
+	}
+
+	[Fact]
+	public void J16_RacksHideOrOpenByChapter_APressMakesAPricedIngredientForTheBowl () {
+		BuildLevel(0, 1);
+		IngredientSlots noodles = Rack(0, 100f);
+		IngredientSlots absent = Rack(4, 200f);
+		IngredientSlots shoyu = Rack(6, 300f);
+		shoyu.ingredientID = 7;
+		IngredientSlots noSoup = Rack(7, 400f);
+		PlayerLoop.Step();
+		Assert.False(absent.gameObject.activeSelf);
+		Assert.False(noSoup.collider.enabled);
+		Assert.True(Shows(noodles.gameObject, "rack_1_noodles10"));
+		level.gameIsPaused = false;
+		EventsManager.OnStartSpawn();
+		PlayerLoop.Run(0.6f);
+		Assert.False(shoyu.lid.activeSelf);
+		Assert.Equal(0f, shoyu.lid.GetComponent<tk2dSprite>().color.a);
+
+		Gesture.Mouse1Down(noodles.transform.position);
+		PlayerLoop.Step();
+		Ingredients made = Object.FindObjectOfType<Ingredients>();
+		Assert.Equal(("Noodles", 5f, noodles.gameObject), (made.ingredientName, made.ingredientPrice, made.ingredientSlot));
+		Gesture.Mouse1Up(noodles.transform.position);
+		PlayerLoop.Step();
+		Assert.False(made);
+
+		bool served = false;
+		EventsManager.onIngredientDragEndE += () => served = true;
+		Gesture.Mouse1Down(noodles.transform.position);
+		Gesture.DraggingStart(new DragInfo(noodles.transform.position, 0));
+		Gesture.DraggingEnd(new DragInfo(new Vector2(0f, 0f), 0));
+		Assert.False(served);
+		PlayerLoop.Run(0.2f);
+		level.bowlIsReady = true;
+		Gesture.Mouse1Down(noodles.transform.position);
+		Gesture.DraggingStart(new DragInfo(noodles.transform.position, 0));
+		Gesture.DraggingEnd(new DragInfo(new Vector2(0f, 0f), 0));
+		Assert.True(served);
+		PlayerLoop.Run(0.2f);
+		Assert.Null(Object.FindObjectOfType<Ingredients>());
+	}
+
+	[Fact]
+	public void TheRackSpriteFollowsTheCount () {
+		BuildLevel(3, 1);
+		IngredientSlots noodles = Rack(0, 100f);
+		IngredientSlots kobe = Rack(3, 200f);
+		PlayerLoop.Step();
+		foreach ((IngredientSlots rack, int count, string sprite) in new[] { (kobe, 7, "rack_4_kobe_beef7"), (kobe, 2, "rack_4_kobe_beef2"), (noodles, 2, "rack_1_noodles10"), (noodles, 0, "rack_1_noodles") }) {
+			rack.ingredientQuantity = count;
+			rack.checkIngredientAmount();
+			Assert.True(Shows(rack.gameObject, sprite));
+		}
+		kobe.ingredientQuantity = 0;
+		kobe.checkIngredientAmount();
+		Assert.False(kobe.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J17_TheTrayOrderAddsSelectedPricesAndDeliveryLoadsThem () {
+		BuildLevel(1, 1);
+		ShopController tray = Scene.Wire(Scene.Part("Tray").AddComponent<ShopController>());
+		ShopItemController[] items = new ShopItemController[2];
+		for (int i = 0; i < 2; i++) {
+			items[i] = Scene.Wire(Scene.Part("TrayItem" + i, typeof(BoxCollider)).AddComponent<ShopItemController>());
+			items[i].shopItemNumber = i + 1;
+			items[i].shopController = tray.gameObject;
+			items[i].transform.position = new Vector3(100f * (i + 1), 300f, 0f);
+			items[i].GetComponent<BoxCollider>().size = new Vector3(50f, 50f, 1f);
+		}
+		PlayerLoop.Step();
+		Assert.Equal("¥40", Text(items[0].priceText));
+		Tap(items[0].transform.position);
+		Assert.Equal(0, tray.totalOrder);
+		level.gameIsPaused = false;
+		Tap(items[0].transform.position);
+		Tap(items[1].transform.position);
+		Assert.Equal("¥120", Text(tray.totalText));
+		Tap(items[1].transform.position);
+		Assert.Equal("¥40", Text(tray.totalText));
+		Assert.False(items[1].itemHighlight.activeSelf);
+
+		tray.gameObject.SendMessage("OnDeliveryPress");
+		PlayerLoop.Step();
+		Assert.Equal(items[0].transform, GameObject.Find("LoadingBar(Clone)").transform.parent);
+		Assert.False(items[0].isSelected || items[0].itemHighlight.activeSelf);
+		Assert.Equal(0, tray.totalOrder);
+		PlayerLoop.Run(5f);
+		Assert.Null(GameObject.Find("LoadingBar(Clone)"));
+	}
+}
