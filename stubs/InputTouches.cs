@@ -1,5 +1,5 @@
 // Stand-in for the InputTouches plug-in: Gesture's static events, raised by a host for a mouse
-// press or release, a touch, or a drag.
+// press or release or a drag (a host clicks; nothing raises the touch events here).
 using System;
 using UnityEngine;
 
@@ -24,8 +24,6 @@ public class Gesture {
 
 	public static void Mouse1Down (Vector2 pos) { onMouse1DownE?.Invoke(pos); }
 	public static void Mouse1Up (Vector2 pos) { onMouse1UpE?.Invoke(pos); }
-	public static void TouchDown (Vector2 pos) { onTouchDownE?.Invoke(pos); }
-	public static void TouchUp (Vector2 pos) { onTouchUpE?.Invoke(pos); }
 	public static void DraggingStart (DragInfo info) { onDraggingStartE?.Invoke(info); }
 	public static void Dragging (DragInfo info) { onDraggingE?.Invoke(info); }
 	public static void DraggingEnd (DragInfo info) { onDraggingEndE?.Invoke(info); }

@@ -20,7 +20,6 @@ namespace UnityEngine {
 			Vector3 d = a - b;
 			return (float) Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
 		}
-		public override string ToString () { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	/// <summary>
@@ -28,7 +27,6 @@ namespace UnityEngine {
 	/// </summary>
 	public struct Quaternion {
 		public Vector3 eulerAngles;
-		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public struct Color {
