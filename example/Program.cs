@@ -12,8 +12,7 @@ public static class Program {
 		MainMenuController menu = Scene.MainMenu();
 		string level = Application.loadedLevelName;
 		Console.WriteLine("Level loaded: " + level);
-		string name = "";
-		string message = "";
+		string shown = "";
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] words = line.Trim().Split(' ');
@@ -31,16 +30,10 @@ public static class Program {
 				Send(menu ? menu.gameObject : null, words[0]);
 			}
 			PlayerLoop.Run(seconds);
-			if (menu && Text(menu.nameText) != name) {
-				name = Text(menu.nameText);
-				Console.WriteLine("Character: " + name.Replace("\n", " - "));
-			}
-			GameObject popup = GameObject.Find("PopUpScreen(Clone)");
-			message = popup ? message : "";
-			if (popup && Text(popup.GetComponent<PopupController>().messageText) != message) {
-				PopupController controller = popup.GetComponent<PopupController>();
-				message = Text(controller.messageText);
-				Console.WriteLine("Popup: " + message.Replace("\n", " ") + " [1: " + Text(controller.buttons[0]) + ", 2: " + Text(controller.buttons[1]) + "]");
+			string now = Shown(menu);
+			if (now != shown && now != "") {
+				shown = now;
+				Console.WriteLine(shown);
 			}
 			if (Application.loadedLevelName != level) {
 				level = Application.loadedLevelName;
@@ -51,6 +44,23 @@ public static class Program {
 				return;
 			}
 		}
+	}
+
+	/// <summary>
+	/// The chosen character, the profile and the open popup with its buttons.
+	/// </summary>
+	static string Shown (MainMenuController menu) {
+		if (!menu) return "";
+		string shown = "Character: " + Text(menu.nameText).Replace("\n", " - ") + " | " + Text(GameObject.Find("ProfileText"));
+		GameObject popup = GameObject.Find("PopUpScreen(Clone)");
+		if (popup) {
+			PopupController controller = popup.GetComponent<PopupController>();
+			shown += " | Popup: " + Text(controller.messageText).Replace("\n", " ");
+			for (int i = 0; i < controller.buttons.Length; i++) {
+				if (controller.buttons[i].activeSelf) shown += " [" + (i + 1) + ": " + Text(controller.buttons[i]) + "]";
+			}
+		}
+		return shown;
 	}
 
 	static string Text (GameObject go) {
