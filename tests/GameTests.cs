@@ -97,6 +97,18 @@ public class ShiftTests : GameTest {
 	}
 
 	[Fact]
+	public void TimeUpInAnEmptyRestaurantEndsAtOnce_WithoutAnAdWhenRemoved () {
+		GameData.Instance.hasRemovedAds = true;
+		BeginShift(3);
+		level.restaurantIsEmpty = true;
+		level.gameTimeInSecond = 0;
+		PlayerLoop.Run(0.2f);
+		Assert.IsType<LevelController.End>(level.CurrentState);
+		Assert.False(level.isClosing);
+		Assert.Equal(0, AdsManager.Instance.adsShown);
+	}
+
+	[Fact]
 	public void J14_TutorialWaitsForItsEnd_NewspaperForItsTap_CompetitionSkipsTheLoadout () {
 		BuildLevel(0, 0);
 		PlayerLoop.Run(1f);
