@@ -463,7 +463,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 	
 	void OnBackButtonPress() {
-		if (!popupIsShowing && !popupIsShowing) {
+		if (!popupIsShowing && !premiumShopIsShowing) {
 			AudioController.Play("button_back");
 			
 			// The page objects are destroyed only when the slide back finishes, in OnBackComplete,

@@ -212,6 +212,13 @@ public class MainMenuTests : EngineTest {
 		Assert.Null(GameObject.Find("Premium_Shop(Clone)"));
 		Send(menu, "OnNewGame");
 		Assert.Equal(1, menu.selectedPage);
+
+		Send(menu, "OnPremium");
+		Send(menu, "OnBackButtonPress");
+		Assert.Equal(1, menu.selectedPage);
+		Escape();
+		Send(menu, "OnBackButtonPress");
+		Assert.Equal(0, menu.selectedPage);
 	}
 
 	[Fact]
