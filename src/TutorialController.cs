@@ -11,6 +11,7 @@ public class TutorialController : SingletonMonoBehaviour<TutorialController> {
 	void Start () {
 		if (LevelData.Instance.levelIndex == 0) {
 			tutorialIsRunning = true;
+			LevelController.Instance.gameIsPaused = false;
 			EventsManager.OnTutorialStart();
 		}
 	}

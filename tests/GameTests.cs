@@ -277,7 +277,6 @@ public class StationTests : GameTest {
 	[Fact]
 	public void J15_InTheTutorialABrewEndsTheTutorial () {
 		BuildLevel(0, 0);
-		level.gameIsPaused = false;
 		DrinkSlots ocha = Slot(0, 100f);
 		PlayerLoop.Step();
 		Tap(ocha.transform.position);
