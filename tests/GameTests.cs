@@ -158,7 +158,8 @@ public class ShiftTests : GameTest {
 
 	[Fact]
 	public void J14_GameOverAtNoReputation_ThenReturnReportsAndClearsTheCount () {
-		BeginShift(1);
+		BeginShift(0);
+		EventsManager.OnModifyCustomerRep(0);
 		EventsManager.OnModifyCustomerRep(0);
 		EventsManager.OnReduceHalfHealth();
 		Assert.False(level.gameOverScreen.activeSelf);
