@@ -353,11 +353,13 @@ public class StationTests : GameTest {
 	}
 
 	[Fact]
-	public void J17_TheTrayOrderAddsSelectedPricesAndDeliveryLoadsThem () {
+	public void J17_TheTrayOrderAddsSelectedPricesAndDeliveryLoadsThemIntoTheirRacks () {
 		BuildLevel(1, 1);
 		ShopController tray = Scene.Wire(Scene.Part("Tray").AddComponent<ShopController>());
-		ShopItemController[] items = new ShopItemController[2];
-		for (int i = 0; i < 2; i++) {
+		tray.racks = new IngredientSlots[4];
+		ShopItemController[] items = new ShopItemController[3];
+		for (int i = 0; i < 3; i++) {
+			tray.racks[i + 1] = Rack(i + 1, 100f * (i + 1));
 			items[i] = Scene.Wire(Scene.Part("TrayItem" + i, typeof(BoxCollider)).AddComponent<ShopItemController>());
 			items[i].shopItemNumber = i + 1;
 			items[i].shopController = tray.gameObject;
@@ -369,19 +371,27 @@ public class StationTests : GameTest {
 		Tap(items[0].transform.position);
 		Assert.Equal(0, tray.totalOrder);
 		level.gameIsPaused = false;
-		Tap(items[0].transform.position);
-		Tap(items[1].transform.position);
+		foreach (ShopItemController item in items) Tap(item.transform.position);
+		Assert.Equal("¥150", Text(tray.totalText));
+		Tap(items[2].transform.position);
 		Assert.Equal("¥120", Text(tray.totalText));
-		Tap(items[1].transform.position);
-		Assert.Equal("¥40", Text(tray.totalText));
-		Assert.False(items[1].itemHighlight.activeSelf);
+		Assert.False(items[2].itemHighlight.activeSelf);
+		tray.racks[1].ingredientQuantity = 0;
+		tray.racks[1].checkIngredientAmount();
+		tray.racks[2].ingredientQuantity = 6;
+		tray.racks[3].ingredientQuantity = 4;
 
 		tray.gameObject.SendMessage("OnDeliveryPress");
 		PlayerLoop.Step();
 		Assert.Equal(items[0].transform, GameObject.Find("LoadingBar(Clone)").transform.parent);
 		Assert.False(items[0].isSelected || items[0].itemHighlight.activeSelf);
 		Assert.Equal(0, tray.totalOrder);
-		PlayerLoop.Run(5f);
+		PlayerLoop.Run(4.8f);
+		Assert.Equal((0, 6), (tray.racks[1].ingredientQuantity, tray.racks[2].ingredientQuantity));
+		Assert.False(tray.racks[1].gameObject.activeSelf);
+		PlayerLoop.Run(0.3f);
 		Assert.Null(GameObject.Find("LoadingBar(Clone)"));
+		Assert.Equal((10, 10, 4), (tray.racks[1].ingredientQuantity, tray.racks[2].ingredientQuantity, tray.racks[3].ingredientQuantity));
+		Assert.True(tray.racks[1].gameObject.activeSelf && Shows(tray.racks[1].gameObject, "rack_2_egg10"));
 	}
 }
