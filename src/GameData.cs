@@ -45,7 +45,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 	}
 
 	public bool HasSave (int index) {
-		return PlayerPrefs.HasKey("P" + index + "_charGender");
+		return PlayerPrefs.GetInt("P" + index + "_isPlayingFirstTime", 1) == 0;
 	}
 
 	/// <summary>
@@ -114,6 +114,7 @@ public class GameData : SingletonMonoBehaviour<GameData> {
 
 	public void SaveProgress () {
 		PlayerPrefs.SetInt("hasRemovedAds", hasRemovedAds ? 1 : 0);
+		PlayerPrefs.SetInt(Key("isPlayingFirstTime"), isPlayingFirstTime ? 1 : 0);
 		PlayerPrefs.SetString(Key("charGender"), charGender);
 		PlayerPrefs.SetInt(Key("money"), money);
 		PlayerPrefs.SetInt(Key("diamond"), diamond);

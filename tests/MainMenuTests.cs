@@ -91,6 +91,7 @@ public class MainMenuTests : EngineTest {
 	[Fact]
 	public void J4_ChoosingAProfileLoadsItsSaveAndVolumeAndIsRemembered () {
 		GameData.Instance.PlayerIndex = 1;
+		GameData.Instance.isPlayingFirstTime = false;
 		GameData.Instance.money = 300;
 		GameData.Instance.musicVolume = 0f;
 		GameData.Instance.SaveProgress();
@@ -167,7 +168,7 @@ public class MainMenuTests : EngineTest {
 	}
 
 	[Fact]
-	public void J6_EscapeOnTheMainPageAsksToQuit_CancelCloses_OkSavesAndQuits () {
+	public void J6_EscapeOnTheMainPageAsksToQuit_CancelCloses_OkSavesAndQuits_AFreshProfileStaysNew () {
 		MainMenuController menu = Scene.MainMenu();
 		Escape();
 		Assert.Equal("Quit the game?\nYour progress is saved.", Text(Popup().messageText));
@@ -177,7 +178,14 @@ public class MainMenuTests : EngineTest {
 		Send(menu, "OnExitGame");
 		Press("OK");
 		Assert.True(Application.quitRequested);
-		Assert.True(GameData.Instance.HasSave(0));
+
+		Restart();
+		menu = Scene.MainMenu();
+		Assert.False(menu.continueButton.activeSelf);
+		Send(menu, "OnNewGame");
+		Send(menu, "OnStartGame");
+		Assert.Null(Popup());
+		Assert.Equal("RCCutscene", Application.loadedLevelName);
 	}
 
 	[Fact]

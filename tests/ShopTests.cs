@@ -40,6 +40,7 @@ public class PremiumShopTests : EngineTest {
 
 	[Fact]
 	public void J11_APaidPurchaseGrantsAndSaves () {
+		GameData.Instance.isPlayingFirstTime = false;
 		PremiumShopController shop = Shop();
 		InAppManager.Instance.CompletePurchaseForTest(3);
 		Assert.Equal("Thank you! Your purchase is done.", Text(Popup().messageText));
@@ -175,6 +176,7 @@ public class LevelShopTests : EngineTest {
 	NormalShopButton shopButton;
 
 	void Build (int chapter) {
+		GameData.Instance.isPlayingFirstTime = false;
 		LevelData.Instance.chapter = chapter;
 		Scene.MainCamera();
 		shop = Scene.Wire(Scene.Part("LevelShop").AddComponent<LevelShopController>());
