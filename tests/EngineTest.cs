@@ -54,9 +54,16 @@ public class EngineTest : IDisposable {
 		PlayerLoop.Step();
 	}
 
+	/// <summary>
+	/// The screen point over a world position: the camera maps screen x and y to the same world x and y.
+	/// </summary>
+	protected static Vector2 At (Vector3 position) {
+		return new Vector2(position.x, position.y);
+	}
+
 	protected static void Tap (Vector3 position) {
-		Gesture.Mouse1Down(position);
-		Gesture.Mouse1Up(position);
+		Gesture.Mouse1Down(At(position));
+		Gesture.Mouse1Up(At(position));
 		PlayerLoop.Step();
 	}
 }

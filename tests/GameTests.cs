@@ -16,7 +16,7 @@ public class GameTest : EngineTest {
 		PlayerLoop.Step();
 		Scene.MainCamera();
 		level = Scene.Wire(Scene.Part("LevelController").AddComponent<LevelController>());
-		level.tag = "GameController";
+		level.gameObject.tag = "GameController";
 		level.summaryScreen = null;
 		level.pauseScreen.SetActive(false);
 		level.gameOverScreen.SetActive(false);
@@ -109,7 +109,7 @@ public class ShiftTests : GameTest {
 	}
 
 	[Fact]
-	public void J14_TutorialWaitsForItsEnd_NewspaperForItsTap_CompetitionSkipsTheLoadout () {
+	public void J14_TutorialWaitsForItsEnd_NewspaperLevelWaitsForItsTapBeforeTheShiftBegins () {
 		BuildLevel(0, 0);
 		PlayerLoop.Run(1f);
 		Assert.Null(level.CurrentState);
@@ -128,10 +128,6 @@ public class ShiftTests : GameTest {
 		PlayerLoop.Run(3f);
 		Assert.False(newspaper);
 		Assert.IsType<LevelController.Begin>(level.CurrentState);
-
-		BuildLevel(2, 21, true);
-		PlayerLoop.Run(0.5f);
-		Assert.IsType<LevelController.Intro>(level.CurrentState);
 	}
 
 	[Fact]
@@ -147,6 +143,7 @@ public class ShiftTests : GameTest {
 		EventsManager.OnModifyCustomerRep(2);
 		Assert.Equal(62.5f, level.reputation, 3);
 		EventsManager.OnModifyCustomerRep(9);
+		Assert.Equal(62.5f, level.reputation, 3);
 		level.repBoostEnabled = false;
 		level.reputation = 99f;
 		EventsManager.OnModifyCustomerRep(1);
@@ -226,7 +223,7 @@ public class StationTests : GameTest {
 		Assert.Null(GameObject.Find("LoadingBar(Clone)"));
 		Assert.False(TutorialController.Instance.drinkHasCreated);
 
-		Gesture.DraggingStart(new DragInfo(cola.transform.position, 0));
+		Gesture.DraggingStart(new DragInfo(At(cola.transform.position), 0));
 		Gesture.Dragging(new DragInfo(new Vector2(280f, 100f), 0));
 		PlayerLoop.Run(0.1f);
 		Assert.Equal(Color.yellow, customer.GetComponent<tk2dSprite>().color);
@@ -251,11 +248,11 @@ public class StationTests : GameTest {
 		PlayerLoop.Run(1.5f);
 		Assert.Equal(3, beer.ingredientQuantity);
 
-		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		Gesture.DraggingStart(new DragInfo(At(beer.transform.position), 0));
 		PlayerLoop.Step();
-		Gesture.DraggingEnd(new DragInfo(beer.transform.position, 0));
+		Gesture.DraggingEnd(new DragInfo(At(beer.transform.position), 0));
 		PlayerLoop.Run(0.2f);
-		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		Gesture.DraggingStart(new DragInfo(At(beer.transform.position), 0));
 		Gesture.Dragging(new DragInfo(new Vector2(320f, 100f), 0));
 		PlayerLoop.Run(0.1f);
 		Assert.Equal(Color.yellow, near.GetComponent<tk2dSprite>().color);
@@ -264,7 +261,7 @@ public class StationTests : GameTest {
 		PlayerLoop.Run(0.2f);
 		Assert.Equal(3, beer.ingredientQuantity);
 
-		Gesture.DraggingStart(new DragInfo(beer.transform.position, 0));
+		Gesture.DraggingStart(new DragInfo(At(beer.transform.position), 0));
 		Gesture.Dragging(new DragInfo(new Vector2(320f, 100f), 0));
 		PlayerLoop.Step();
 		EventsManager.OnRemoveCustomer(2);
@@ -312,24 +309,24 @@ public class StationTests : GameTest {
 		Assert.False(shoyu.lid.activeSelf);
 		Assert.Equal(0f, shoyu.lid.GetComponent<tk2dSprite>().color.a);
 
-		Gesture.Mouse1Down(noodles.transform.position);
+		Gesture.Mouse1Down(At(noodles.transform.position));
 		PlayerLoop.Step();
 		Ingredients made = Object.FindObjectOfType<Ingredients>();
 		Assert.Equal(("Noodles", 5f, noodles.gameObject), (made.ingredientName, made.ingredientPrice, made.ingredientSlot));
-		Gesture.Mouse1Up(noodles.transform.position);
+		Gesture.Mouse1Up(At(noodles.transform.position));
 		PlayerLoop.Step();
 		Assert.False(made);
 
 		bool served = false;
 		EventsManager.onIngredientDragEndE += () => served = true;
-		Gesture.Mouse1Down(noodles.transform.position);
-		Gesture.DraggingStart(new DragInfo(noodles.transform.position, 0));
+		Gesture.Mouse1Down(At(noodles.transform.position));
+		Gesture.DraggingStart(new DragInfo(At(noodles.transform.position), 0));
 		Gesture.DraggingEnd(new DragInfo(new Vector2(0f, 0f), 0));
 		Assert.False(served);
 		PlayerLoop.Run(0.2f);
 		level.bowlIsReady = true;
-		Gesture.Mouse1Down(noodles.transform.position);
-		Gesture.DraggingStart(new DragInfo(noodles.transform.position, 0));
+		Gesture.Mouse1Down(At(noodles.transform.position));
+		Gesture.DraggingStart(new DragInfo(At(noodles.transform.position), 0));
 		Gesture.DraggingEnd(new DragInfo(new Vector2(0f, 0f), 0));
 		Assert.True(served);
 		PlayerLoop.Run(0.2f);

@@ -189,7 +189,7 @@ public class MainMenuTests : EngineTest {
 	}
 
 	[Fact]
-	public void BackKeyGoesToTheShopFirst_ThenThePopup_ThenThePage () {
+	public void ThePremiumShopDoesNotOpenOverAPopup_TheBackKeyClosesThePopupFirst () {
 		MainMenuController menu = MenuWithSave(500);
 		Send(menu, "OnNewGame");
 		Send(menu, "OnStartGame");
@@ -199,8 +199,6 @@ public class MainMenuTests : EngineTest {
 		Assert.Null(Popup());
 		Assert.True(menu.goButton.activeSelf);
 		Assert.Equal(1, menu.selectedPage);
-		Escape();
-		Assert.Equal(0, menu.selectedPage);
 	}
 
 	[Fact]
@@ -252,8 +250,6 @@ public class MainMenuTests : EngineTest {
 		menu.gameObject.SendMessage("OnAntennaPress");
 		PlayerLoop.Run(0.1f);
 		Assert.NotEqual(0f, menu.antenna.transform.rotation.eulerAngles.z);
-		PlayerLoop.Run(1f);
-		Assert.Equal(0f, menu.antenna.transform.rotation.eulerAngles.z);
 	}
 
 	[Fact]

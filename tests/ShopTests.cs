@@ -154,8 +154,8 @@ public class MapTests : EngineTest {
 		Assert.Equal(0, LevelData.Instance.chapter);
 
 		EventsManager.OnLevelDialogClose();
-		Gesture.Mouse1Down(cities[1].transform.position);
-		Gesture.Mouse1Up(cities[2].transform.position);
+		Gesture.Mouse1Down(At(cities[1].transform.position));
+		Gesture.Mouse1Up(At(cities[2].transform.position));
 		Assert.Null(GameObject.Find("ChapterSelect(Clone)"));
 		Tap(cities[1].transform.position);
 		Assert.NotNull(GameObject.Find("ChapterSelect(Clone)"));

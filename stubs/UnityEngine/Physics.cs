@@ -13,7 +13,7 @@ namespace UnityEngine {
 		}
 
 		public Ray ScreenPointToRay (Vector3 position) {
-			return new Ray(new Vector3(position.x, position.y, transform.position.z), new Vector3(0f, 0f, 1f));
+			return new Ray(new Vector3(position.x, position.y, transform.position.z));
 		}
 
 		public Vector3 ScreenToWorldPoint (Vector3 position) {

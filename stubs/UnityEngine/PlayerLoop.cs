@@ -28,7 +28,6 @@ namespace UnityEngine {
 		/// </summary>
 		public static void Step (float seconds = 0.02f) {
 			Time.deltaTime = seconds * Time.timeScale;
-			Time.time += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			foreach (MonoBehaviour behaviour in behaviours.ToArray()) {
 				if (!behaviour.started && behaviour.isActiveAndEnabled) {
@@ -160,7 +159,6 @@ namespace UnityEngine {
 			touching.Clear();
 			errors.Clear();
 			Time.timeScale = 1f;
-			Time.time = 0f;
 			Time.timeSinceLevelLoad = 0f;
 			Input.down.Clear();
 			Input.up.Clear();

@@ -1,4 +1,4 @@
-// Part of the engine stand-in: reads a prefab file of src/Resources (JSON: name, tag, active,
+// Part of the engine stand-in: reads a prefab file of src/Resources (JSON: name, active,
 // position, components by class name with their field values, children; a GameObject field names
 // an object of the prefab) into a template that Instantiate copies.
 using System;
@@ -23,7 +23,6 @@ namespace UnityEngine {
 
 		static GameObject Build (JsonElement data, Transform parent, List<(Component, JsonElement)> pending) {
 			GameObject go = new GameObject(data.GetProperty("name").GetString(), true);
-			if (data.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
 			if (data.TryGetProperty("active", out JsonElement active)) go.activeSelf = active.GetBoolean();
 			go.transform.parentTransform = parent;
 			if (parent != null) parent.children.Add(go.transform);

@@ -10,7 +10,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 	}
 
@@ -96,8 +95,7 @@ namespace UnityEngine {
 
 		static Dictionary<string, string> Values { get { if (values == null) Open(); return values; } }
 
-		public static bool HasKey (string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll () { Values.Clear(); }
+		static bool HasKey (string key) { return Values.ContainsKey(key); }
 		public static void Save () { File.WriteAllText(path, JsonSerializer.Serialize(Values)); }
 		public static void SetString (string key, string value) { Values[key] = value; }
 		public static void SetInt (string key, int value) { Values[key] = value.ToString(); }

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
 	}
 
 	public struct Vector3 {
@@ -52,8 +51,8 @@ namespace UnityEngine {
 	}
 
 	public struct Ray {
-		public Vector3 origin, direction;
-		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		public Vector3 origin;
+		public Ray (Vector3 origin) { this.origin = origin; }
 	}
 
 	public struct RaycastHit {
@@ -65,8 +64,8 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode { Escape }
-	public enum ThreadPriority { Low, BelowNormal, Normal, High }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum ThreadPriority { Normal, High }
+	public enum NetworkReachability { NotReachable }
 
 	public class HideInInspector : Attribute {}
 }
