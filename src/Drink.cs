@@ -47,9 +47,8 @@ public class Drink : MonoBehaviour {
 	/// </summary>
 	void OnCustomerLeaving(int seatNumber){
 		GameObject drinkRange2 = null;
-		// Removing inside the index loop shifts later entries down, so the entry right after a
-		// removed one is not checked in this pass.
-		for (int i = 0; i < collidingCustomers.Count; i ++){
+		// The loop runs backwards, so a removal does not shift an entry that is still to be checked.
+		for (int i = collidingCustomers.Count - 1; i >= 0; i --){
 			drinkRange2 = collidingCustomers[i] as GameObject;
 			if (drinkRange2){
 				if (drinkRange2.GetComponent<CustomerController>().seatNumber == seatNumber){
@@ -68,11 +67,12 @@ public class Drink : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Leaving the trigger clears this customer's yellow highlight and drink flag.
+	/// Leaving the trigger clears this customer's yellow highlight and drink flag, and its selection.
 	/// </summary>
 	void OnTriggerExit(Collider col){
 		if (col.gameObject.tag == "Customer"){
 			collidingCustomers.Remove(col.gameObject);
+			if (selectedCustomer == col.gameObject) selectedCustomer = null;
 			col.GetComponent<tk2dSprite>().color = Color.white;
 			col.GetComponent<CustomerController>().drinkHighlight = false;
 		}
@@ -117,6 +117,7 @@ public class Drink : MonoBehaviour {
 				selectedCustomer = currentCustomer;
 				selectedCustomer.GetComponent<CustomerController>().drinkHighlight = true;
 				selectedCustomer.GetComponent<CustomerController>().drinkReceivedName = drinkName;
+				selectedCustomer.GetComponent<CustomerController>().drinkReceivedCode = drinkCode;
 			}
 		}	
 	}

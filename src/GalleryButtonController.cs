@@ -203,9 +203,9 @@ public class GalleryButtonController : MonoBehaviour {
 		}
 		if (categoryName == "normal" || categoryName == "shop") {
 			downloadButton.SetActive (false);
-		} else if (isSelected) {
-			// Only the three guest entries show a download button, and only when a category other
-			// than "normal" or "shop" is chosen.
+		} else if (isSelected && isLocked) {
+			// Only the three guest entries show a download button, only while locked, and only when
+			// a category other than "normal" or "shop" is chosen.
 			if (name == "john" || name == "sis" || name == "mario"){
 				downloadButton.SetActive (true);
 			}

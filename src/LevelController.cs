@@ -530,8 +530,6 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
 			}
 		}
 		
-		// This clamp runs before the delayed bonus arrives, so the bonus is added on top of an
-		// already clamped value.
 		reputation = Mathf.Clamp(reputation, 0f, 100f);
 		if(reputation <= 0){
 			OnGameOver();
@@ -541,6 +539,7 @@ public class LevelController : SingletonMonoBehaviour<LevelController>, ITFSMCli
 	void AddReputationBonus(float bonus) {
 		if (SingletonMonoBehaviour<LevelController>.Instance.powerupReputation > 0) {
 			reputation += bonus * SingletonMonoBehaviour<LevelController>.Instance.powerupReputation;
+			reputation = Mathf.Clamp(reputation, 0f, 100f);
 		}
 	}
 	

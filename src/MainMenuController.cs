@@ -519,21 +519,30 @@ public class MainMenuController : MonoBehaviour {
 	void OnReceivePostNotification(int type, bool isSuccess) {
 		Vector3 pos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, -5f);
 		GameObject logoutPopup = Resources.Load("UI/PopUpScreen") as GameObject;
-		GameObject popupScreen;
+		string message;
 		
 		if (type == 0) {
 			if (isSuccess) {
 				popupScreen = Instantiate(logoutPopup, pos, gameObject.transform.rotation) as GameObject;
+				message = "popupPostFacebookSuccess";
 			} else {
 				popupScreen = Instantiate(logoutPopup, pos, gameObject.transform.rotation) as GameObject;
+				message = "popupPostFacebookFailed";
 			}
 		} else {
 			if (isSuccess) {
 				popupScreen = Instantiate(logoutPopup, pos, gameObject.transform.rotation) as GameObject;
+				message = "popupPostTwitterSuccess";
 			} else {
 				popupScreen = Instantiate(logoutPopup, pos, gameObject.transform.rotation) as GameObject;
+				message = "popupPostTwitterFailed";
 			}
 		}
+		
+		Dictionary<string, string> dicButton = new Dictionary<string, string>();
+		dicButton.Add("OK", "closePopupQuitGame");
+		popupIsShowing = true;
+		EventsManager.OnNotification(Localization.instance.Get(message), dicButton);
 	}
 	
 	void OnToggleMusic() {

@@ -159,10 +159,10 @@ public class MapCityController : MonoBehaviour {
 				else if (!dialogIsShowing) {			
 					dialog		= Instantiate(chapterPrefab, chapterScreenPos, this.gameObject.transform.rotation) as GameObject;
 				}
-				// Only a completed tap clears the flag; a release elsewhere leaves it set.
-				buttonIsPressed	= false;
 				EventsManager.OnLevelDialogOpen();
 			}
 		}
+		// Any release ends the press, so a later release needs a new press on this city.
+		buttonIsPressed	= false;
 	}
 }

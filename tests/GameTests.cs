@@ -147,6 +147,7 @@ public class ShiftTests : GameTest {
 		level.repBoostEnabled = false;
 		level.reputation = 99f;
 		EventsManager.OnModifyCustomerRep(1);
+		PlayerLoop.Run(0.4f);
 		Assert.Equal(100f, level.reputation);
 		EventsManager.OnModifyCustomerRep(0);
 		EventsManager.OnReduceHalfHealth();
@@ -257,6 +258,7 @@ public class StationTests : GameTest {
 		PlayerLoop.Run(0.1f);
 		Assert.Equal(Color.yellow, near.GetComponent<tk2dSprite>().color);
 		Assert.Equal(Color.white, far.GetComponent<tk2dSprite>().color);
+		Assert.Equal(3, near.GetComponent<CustomerController>().drinkReceivedCode);
 		Gesture.DraggingEnd(new DragInfo(new Vector2(320f, 100f), 0));
 		PlayerLoop.Run(0.2f);
 		Assert.Equal(3, beer.ingredientQuantity);

@@ -271,6 +271,9 @@ public class MainMenuTests : EngineTest {
 		Assert.Equal("http://prime31.com", FacebookAndroid.lastShare["link"]);
 		Assert.Null(Popup());
 		Send(menu, "OnPostTwitter");
-		Assert.NotNull(Popup());
+		Assert.Equal("Could not post on Twitter.", Text(Popup().messageText));
+		Press("OK");
+		Assert.Null(Popup());
+		Assert.False(menu.popupIsShowing);
 	}
 }

@@ -157,6 +157,8 @@ public class MapTests : EngineTest {
 		Gesture.Mouse1Down(At(cities[1].transform.position));
 		Gesture.Mouse1Up(At(cities[2].transform.position));
 		Assert.Null(GameObject.Find("ChapterSelect(Clone)"));
+		Gesture.Mouse1Up(At(cities[1].transform.position));
+		Assert.Null(GameObject.Find("ChapterSelect(Clone)"));
 		Tap(cities[1].transform.position);
 		Assert.NotNull(GameObject.Find("ChapterSelect(Clone)"));
 		Assert.Equal(1, LevelData.Instance.chapter);
